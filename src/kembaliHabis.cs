@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class kembaliHabis : MonoBehaviour {
+
+	void OnMouseUp () {
+        Application.LoadLevel("Home");
+    }
+}
