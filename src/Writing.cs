@@ -45,7 +45,7 @@ public class Writing : MonoBehaviour {
                         else { befAppend = befAppend + splitted[i] + " "; }
                     }
                     if (befAppend.Length + splitted[splitted.Length - 1].Length > maks) { befReSplit = befReSplit + befAppend + "\n" + splitted[splitted.Length - 1]; }
-                    else { befReSplit = befReSplit + befAppend + " " + splitted[splitted.Length - 1]; }
+                    else { befReSplit = befReSplit + befAppend + splitted[splitted.Length - 1]; }
                     text.text = befReSplit;
                 }
                 else { text.text = keyboard.text; }
