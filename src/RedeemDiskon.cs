@@ -21,8 +21,8 @@ public class RedeemDiskon : MonoBehaviour {
     {
         if (select)
         {
-            textEmail = GUI.TextField(new Rect(), textEmail);
-            if (GUI.Button(new Rect(), "send"))
+            textEmail = GUI.TextField(new Rect(0.1f*Screen.width,0.4f*Screen.height,0.8f*Screen.width,0.1f*Screen.height), textEmail);
+            if (GUI.Button(new Rect(0.3f*Screen.width,0.5f*Screen.height,0.4f*Screen.width,0.1f*Screen.height), "send"))
             {
                 StartCoroutine(getReedem(textEmail));
                 select = false;
