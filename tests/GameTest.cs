@@ -25,12 +25,16 @@ public abstract class GameTest
         return w;
     }
 
-    protected void Load(string scene, string prefs)
+    // A new host run of scene; with prefs, on a new PlayerPrefs file holding them.
+    protected void Load(string scene, string prefs = null)
     {
         mark = output.ToString().Length;
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, prefs);
-        Environment.SetEnvironmentVariable("PLAYERPREFS", file);
+        if (prefs != null)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, prefs);
+            Environment.SetEnvironmentVariable("PLAYERPREFS", file);
+        }
         Host.Load(scene);
     }
 

@@ -43,7 +43,7 @@ public class HadiahTest : GameTest
         Assert.Equal(15, PlayerPrefs.GetInt("bintang", 0));
         Assert.Equal(1, PlayerPrefs.GetInt("hadiah0", 0));
         Assert.Equal("Kaos Kuis", Deal("Nama"));
-        Host.Load("hadiah");
+        Load("hadiah");
         Assert.Equal("15", Text("koin"));
         Assert.Equal("Kaos Kuis", Deal("Nama"));
     }
