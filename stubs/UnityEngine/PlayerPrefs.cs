@@ -23,10 +23,12 @@ namespace UnityEngine
             }
         }
 
+        static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(prefs)); }
+
         static void Set(string key, object value)
         {
             prefs[key] = value;
-            File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+            Save();
         }
 
         public static int GetInt(string key, int defaultValue)
@@ -50,7 +52,7 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             prefs.Remove(key);
-            File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+            Save();
         }
     }
 }
