@@ -34,7 +34,7 @@ public class LoadGambar : MonoBehaviour {
 	public static IEnumerator load(string id) {
 		WWW www = new WWW("https://banners.example/area51/traffic/banner.php?id="+WWW.EscapeURL(id));
 		yield return www; 
-		// When the list request fails, url and gambar keep their previous values.
+		// When the list request fails or the list is empty, url and gambar keep their previous values.
 		if (www.error != null) yield break;	
 
 		TextReader tr=new StringReader(www.text);
@@ -45,6 +45,7 @@ public class LoadGambar : MonoBehaviour {
 		xmlDoc.Load(tr);
 		
 		XmlNodeList xnl=xmlDoc.FirstChild.SelectNodes("list");
+		if (xnl.Count == 0) yield break;
 		
 		// Integer Range excludes the maximum, so for a non-empty list acak is a valid index.
 		int acak= UnityEngine.Random.Range(0,xnl.Count);

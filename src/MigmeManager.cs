@@ -6,9 +6,10 @@ public class MigmeManager : MonoBehaviour {
 	public static string callback;
 
 	public static void init(){
+		// Only the first call makes the object and attaches a MigmeUser; later calls keep the existing instance.
+		if(instance!=null)return;
 		GameObject gm=new GameObject("MigmeInstance");
 		DontDestroyOnLoad(gm);
-		// Only the first call attaches a MigmeUser; later calls keep the existing instance.
 		if(instance==null)instance=gm.AddComponent<MigmeUser>();
 	}
 }

@@ -88,6 +88,7 @@ public class MigmeUser : MonoBehaviour {
 			id="";
 			username="";
 			email="";
+			goCover.SetActive(false);
 			yield break;
 		}
 		PlayerPrefs.SetString("migmeToken",token);
@@ -96,7 +97,7 @@ public class MigmeUser : MonoBehaviour {
 
 		Dictionary<string, string> header= form.headers;
 		header["Authorization"]="Bearer "+token;
-		header["Content-\u00ADType"]="application/json";
+		header["Content-Type"]="application/json";
 		
 		data=new WWW("https://mig.me/datasvc/API/user/profile",null,header);
 
@@ -118,6 +119,7 @@ public class MigmeUser : MonoBehaviour {
 			id="";
 			username="";
 			email="";
+			goCover.SetActive(false);
 			yield break;
 		}
 		goCover.SetActive(false);
@@ -157,8 +159,7 @@ public class MigmeUser : MonoBehaviour {
 		header.Add ("Authorization", "Bearer " + token);
 		header.Add ("Content-Type", "application/json");
 	
-		// ASCII encoding replaces any non-ASCII character with '?'.
-		var bytes =Encoding.ASCII.GetBytes(data);
+		var bytes =Encoding.UTF8.GetBytes(data);
 		 
 		
 		WWW www = new WWW("https://mig.me/datasvc/API/post/create",bytes,header);

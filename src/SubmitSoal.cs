@@ -29,8 +29,6 @@ public class SubmitSoal : MonoBehaviour {
             string twit = twitter.text;
 
             StartCoroutine(submit(ss, jjw, twit));
-
-            notif.SetActive(true);
         }
         else
         {
@@ -74,10 +72,12 @@ public class SubmitSoal : MonoBehaviour {
         if (communic.error == null)
         {
             print(communic.text);
+            notif.SetActive(true);
         }
         else
         {
             print(communic.error);
+            notifGagal.SetActive(true);
         }
     }
 }

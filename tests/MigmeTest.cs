@@ -42,5 +42,6 @@ public class MigmeTest : GameTest
         Assert.Contains("POST /oauth/token code=bogus", Output);
         Assert.False(user.isAuth);
         Assert.False(PlayerPrefs.HasKey("migmeAuth"));
+        Assert.False(Obj("cover").activeSelf);
     }
 }

@@ -30,4 +30,14 @@ public class SoalTest : GameTest
         Assert.DoesNotContain("submitSoal", Output);
         Assert.Equal("tap disini utk mengisi soal", Text("soal"));
     }
+
+    [Fact]
+    public void ServerDownShowsNotifGagalNotNotif()
+    {
+        Load("soal", "{}");
+        Do("click soal", "type Apa?", "click jawab0", "type Tokyo", "click jawab1", "type Kyoto", "click jawab2", "type Osaka", "click twitter", "type budi");
+        ServerDown(() => Do("click kirim"));
+        Assert.True(Obj("notifGagal").activeSelf);
+        Assert.False(Obj("notif").activeSelf);
+    }
 }
