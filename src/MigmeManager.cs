@@ -10,6 +10,6 @@ public class MigmeManager : MonoBehaviour {
 		if(instance!=null)return;
 		GameObject gm=new GameObject("MigmeInstance");
 		DontDestroyOnLoad(gm);
-		if(instance==null)instance=gm.AddComponent<MigmeUser>();
+		instance=gm.AddComponent<MigmeUser>();
 	}
 }
