@@ -100,8 +100,8 @@ public class RedeemController : MonoBehaviour {
         if (Input.GetMouseButtonUp(0) && !popUpNamaEmail.activeSelf && !popUpCheckInput.activeSelf)
         {
             Vector3 nowPos = Input.mousePosition;
-            float akuSeth = nowPos.x - firstMousePos.x;
-            if (akuSeth < -3 || (Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition))!=null && Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition)).name=="kanan"))
+            float jarakGeser = nowPos.x - firstMousePos.x;
+            if (jarakGeser < -3 || (Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition))!=null && Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition)).name=="kanan"))
             {
                 if (currID < availableIdx.Count-1)
                 {
@@ -124,7 +124,7 @@ public class RedeemController : MonoBehaviour {
                     next = true;
                 }
             }
-            if (akuSeth > 3 || (Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition)) != null && Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition)).name == "kiri"))
+            if (jarakGeser > 3 || (Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition)) != null && Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition)).name == "kiri"))
             {
                 if (currID > 0)
                 {
