@@ -155,15 +155,15 @@ public class RedeemController : MonoBehaviour {
         {
             for (int i = 0; i < 2; i++)
             {
-                Vector3 key = dealsList[i + 1].transform.position;
-                key.x -= 10f * Time.deltaTime;
-                if (key.x <= dealsListPos[i].x)
+                Vector3 pos = dealsList[i + 1].transform.position;
+                pos.x -= 10f * Time.deltaTime;
+                if (pos.x <= dealsListPos[i].x)
                 {
                     next = false;
                     prev = false;
-                    key.x = dealsListPos[i].x;
+                    pos.x = dealsListPos[i].x;
                 }
-                dealsList[i + 1].transform.position = key;
+                dealsList[i + 1].transform.position = pos;
             }
             if (!next)
             {
@@ -197,15 +197,15 @@ public class RedeemController : MonoBehaviour {
         {
             for (int i = 0; i < 2; i++)
             {
-                Vector3 key = dealsList[i].transform.position;
-                key.x += 10f * Time.deltaTime;
-                if (key.x >= dealsListPos[i + 1].x)
+                Vector3 pos = dealsList[i].transform.position;
+                pos.x += 10f * Time.deltaTime;
+                if (pos.x >= dealsListPos[i + 1].x)
                 {
                     next = false;
                     prev = false;
-                    key.x = dealsListPos[i + 1].x;
+                    pos.x = dealsListPos[i + 1].x;
                 }
-                dealsList[i].transform.position = key;
+                dealsList[i].transform.position = pos;
             }
             if (!prev)
             {
